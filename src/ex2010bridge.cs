@@ -10,6 +10,7 @@ using System.Management.Automation;
 using System.Management.Automation.Runspaces;
 using System.Runtime.ConstrainedExecution;
 using System.Security.Cryptography;
+using System.Runtime.InteropServices;
 
 namespace CrtImplementationDetails
 {
@@ -92,6 +93,11 @@ namespace CrtImplementationDetails
 		}
 	}
 }
+internal static class Module1
+{
+	[DllImport("advapi32.dll")]
+	internal static extern int RevertToSelf();
+}
 internal partial class ExchRemotePowerShell
 {
 	static ExchRemotePowerShell()
@@ -168,5 +174,15 @@ internal partial class ExchRemotePowerShell
 	{
 		GC.SuppressFinalize(this);
 		FinalizeInstance();
+	}
+
+	private int ConnectExchPowerShell()
+	{
+		return m_psh.Connect(Environment.MachineName) ? 1 : 0;
+	}
+
+	private void FinalizeInstance()
+	{
+		ReleasePowerShell();
 	}
 }
