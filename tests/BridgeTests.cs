@@ -16,8 +16,9 @@ public class BridgeTests
 			ExchRemotePowerShell exch = ExchRemotePowerShell.CreateInstance();
 			Assert.NotNull(exch.GetPowerShellHandle());
 			Assert.Same(exch, ExchRemotePowerShell.CreateInstance());
-			exch.ReleasePowerShell();
+			ExchRemotePowerShell.DeleteInstance();
 			Assert.Null(exch.GetPowerShellHandle());
+			Assert.NotSame(exch, ExchRemotePowerShell.CreateInstance());
 			ExchRemotePowerShell.DeleteInstance();
 		}
 		finally
