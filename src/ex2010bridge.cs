@@ -128,13 +128,8 @@ internal partial class ExchRemotePowerShell
 	{
 		if (m_ExRpsh != null)
 		{
-			ExchRemotePowerShell m_ExRpsho;
-			m_ExRpsho = m_ExRpsh;
-			if (m_ExRpsho != null)
-			{
-				GC.SuppressFinalize(m_ExRpsho);
-				m_ExRpsho.FinalizeInstance();
-			}
+			GC.SuppressFinalize(m_ExRpsh);
+			m_ExRpsh.FinalizeInstance();
 			m_ExRpsh = null;
 		}
 		if (m_impersonatedIdentity != null)
@@ -146,11 +141,9 @@ internal partial class ExchRemotePowerShell
 
 	public void ReleasePowerShell()
 	{
-		ExRemotePS.RemoteExPS m_pshTmp;
-		m_pshTmp = m_psh;
-		if (m_pshTmp != null)
+		if (m_psh != null)
 		{
-			m_pshTmp.Dispose();
+			m_psh.Dispose();
 			m_psh = null;
 		}
 	}
@@ -162,7 +155,6 @@ internal partial class ExchRemotePowerShell
 
 	private ExchRemotePowerShell()
 	{
-		m_psh = null;
 		m_psh = new ExRemotePS.RemoteExPS();
 		if (ConnectExchPowerShell() == 0)
 		{
