@@ -77,7 +77,7 @@ namespace CrtImplementationDetails
 				finally
 				{
 					IDisposable idis = ienum as IDisposable;
-					if (!(idis == null))
+					if (idis != null)
 					{
 						idis.Dispose();
 					}
