@@ -19,18 +19,18 @@ namespace CrtImplementationDetails
 		[SecuritySafeCritical]
 		internal void AddHandler(EventHandler handler)
 		{
-			bool flag = false;
+			bool lockTaken = false;
 			RuntimeHelpers.PrepareConstrainedRegions();
 			try
 			{
 				RuntimeHelpers.PrepareConstrainedRegions();
-				Monitor.Enter(@lock, ref flag);
+				Monitor.Enter(@lock, ref lockTaken);
 				RuntimeHelpers.PrepareDelegate(handler);
 				Push(handler);
 			}
 			finally
 			{
-				if (flag)
+				if (lockTaken)
 				{
 					Monitor.Exit(@lock);
 				}
@@ -60,12 +60,12 @@ namespace CrtImplementationDetails
 		private void SingletonDomainUnload(object source, EventArgs arguments)
 		{
 			IEnumerator ienum;
-			bool flag = false;
+			bool lockTaken = false;
 			RuntimeHelpers.PrepareConstrainedRegions();
 			try
 			{
 				RuntimeHelpers.PrepareConstrainedRegions();
-				Monitor.Enter(@lock, ref flag);
+				Monitor.Enter(@lock, ref lockTaken);
 				ienum = GetEnumerator();
 				try
 				{
@@ -85,7 +85,7 @@ namespace CrtImplementationDetails
 			}
 			finally
 			{
-				if (flag)
+				if (lockTaken)
 				{
 					Monitor.Exit(@lock);
 				}
