@@ -93,7 +93,7 @@ namespace CrtImplementationDetails
 		}
 	}
 }
-internal static class Module1
+internal static class NativeMethods
 {
 	[DllImport("advapi32.dll")]
 	internal static extern int RevertToSelf();
@@ -114,7 +114,7 @@ internal partial class ExchRemotePowerShell
 		{
 			m_impersonatedIdentity = WindowsIdentity.GetCurrent();
 
-			Module1.RevertToSelf();
+			NativeMethods.RevertToSelf();
 			m_ExRpsh = new ExchRemotePowerShell();
 			if (m_ExRpsh.m_psh == null)
 			{
